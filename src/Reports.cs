@@ -14,6 +14,43 @@ namespace talviLor
         public Reports()
         {
         }
+        /// <summary>
+        /// The report's date range from its DateType, as { from, to }; ChartPage and ReportPage send it.
+        /// </summary>
+        public static string[] DateRange(int ReportID)
+        {
+            // "-" marks a report with no date range; it is still sent to the server as-is and
+            // keeps the range out of the chart title.
+            string fromdate ="-";
+            string todate = "-";
+            if (Reports.DateType(ReportID) == 1)
+            {
+                string cur = Utils.CurrentDate();
+                // Relies on the date string having its day in the last two of ten characters with
+                // month ending at index 7, e.g. "yyyy/mm/dd"; "xxxx/xx/15" becomes "xxxx/xx/01".
+                fromdate = cur.Substring(0, 8) + "01";
+                todate = cur;
+            }
+            if (Reports.DateType(ReportID) == 2)
+            {
+                string pre = DateUtils.PreviousMonth(Utils.CurrentDate());
+                fromdate = pre.Substring(0, 8) + "01";
+                // Day 31 is used for every month, so the server receives it even for shorter
+                // months.
+                todate = pre.Substring(0, 8) + "31";
+            }
+            if (Reports.DateType(ReportID) == 3)
+            {
+                string cur = Utils.CurrentDate();
+                fromdate = cur.Substring(0, 4) + "/01/01";
+                todate = cur;
+            }
+            if (Reports.DateType(ReportID) == 4)
+            {
+                fromdate = todate = Utils.CurrentDate();
+            }
+            return new string[] { fromdate, todate };
+        }
         public static DataTable ListFullFields(int ID)
         {
             try

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+namespace talviLor
+{
+    public class App : Application
+    {
+        public App()
+        {
+            MainPage = new LoginPage();
+        }
+    }
+}
