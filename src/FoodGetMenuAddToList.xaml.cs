@@ -55,9 +55,9 @@ namespace talviLor
 
             ReferralCode = _ReferralCode;
             LBPatientInfo.Text = ReferralCode;
-            // The caller's list is kept, not copied, so adding and deleting change the caller's
-            // list directly.
-            FoodItemsSelected = _FoodItemsSelected;
+            // A copy of the caller's list is kept, so adding and deleting reach the caller only
+            // through GetFoodItemsSelected after "ثبت".
+            FoodItemsSelected = new List<VMFood>(_FoodItemsSelected);
             lstViewSelected.ItemsSource = FoodItemsSelected;
         }
 

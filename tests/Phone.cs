@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -14,9 +15,13 @@ using Xunit;
 
 namespace talviLor.Tests
 {
-    /// <summary>Starts the web API stand-in once for the whole run and the platform stand-in.</summary>
-    public class ServerFixture : IDisposable
+    /// <summary>
+    /// Starts the web API stand-in and the platform stand-in once; the server stays up until the
+    /// run ends, as MainDashboard reloads its list two seconds after a tap.
+    /// </summary>
+    public class ServerFixture
     {
+        public static WebApi.Api Api;
         public readonly WebApplication Server;
         public readonly string Url;
 
@@ -25,13 +30,9 @@ namespace talviLor.Tests
             Server = WebApi.Server.Build("http://127.0.0.1:0");
             Server.StartAsync().Wait();
             Url = Server.Urls.First();
+            Api = (WebApi.Api)Server.Services.GetService(typeof(WebApi.Api));
             HttpClient.DefaultProxy = new WebProxy(Url);
             Forms.Init();
-        }
-
-        public void Dispose()
-        {
-            Server.StopAsync().Wait();
         }
     }
 
@@ -75,6 +76,16 @@ namespace talviLor.Tests
             }
         }
 
+        /// <summary>Today's Persian date, yyyy/MM/dd, as the server gives it.</summary>
+        protected static string Today
+        {
+            get
+            {
+                PersianCalendar calendar = new PersianCalendar();
+                return calendar.GetYear(DateTime.Today).ToString("0000") + "/" + calendar.GetMonth(DateTime.Today).ToString("00") + "/" + calendar.GetDayOfMonth(DateTime.Today).ToString("00");
+            }
+        }
+
         protected string LastAlert => Forms.Alerts.LastOrDefault();
 
         protected static void Tap(Page page, string button) => page.FindByName<Button>(button).SendClicked();
@@ -86,6 +97,13 @@ namespace talviLor.Tests
         {
             ListView view = page.FindByName<ListView>(list);
             view.SelectedItem = Rows<T>(page, list).First(which);
+        }
+
+        /// <summary>The texts of the labels in the cell that builds a row of the list, in the cell's order.</summary>
+        protected static string[] Cell(Page page, int row, string list = "lstView")
+        {
+            View view = ((ViewCell)page.FindByName<ListView>(list).TemplatedItems[row]).View;
+            return new Element[] { view }.Concat(view.Descendants()).OfType<Label>().Select(label => label.Text).ToArray();
         }
 
         protected static T[] Rows<T>(Page page, string list = "lstView") => page.FindByName<ListView>(list).ItemsSource.Cast<T>().ToArray();

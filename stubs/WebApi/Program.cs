@@ -16,6 +16,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Data.Sqlite;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
 namespace WebApi
@@ -29,11 +30,12 @@ namespace WebApi
 
         public static WebApplication Build(string url)
         {
+            Api api = new Api(Path.Combine(AppContext.BaseDirectory, "seed.sql"));
             WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
             builder.WebHost.UseUrls(url);
             builder.Logging.ClearProviders();
+            builder.Services.AddSingleton(api);
             WebApplication app = builder.Build();
-            Api api = new Api(Path.Combine(AppContext.BaseDirectory, "seed.sql"));
             app.Run(api.Handle);
             return app;
         }
@@ -46,6 +48,15 @@ namespace WebApi
         // each other row is a line of text) whose address is answered.
         const string Table = "table", Text = "string", Report = "report", Pdf = "pdf";
 
+        // Current patients, with the columns that the ward's and the doctor's lists read.
+        const string Bedridden = @"SELECT r.ReferralCode, r.FirstName, r.LastName, r.BedName, r.PatientDescription, b.BeneficiaryName
+            FROM Referral r JOIN Beneficiary b ON b.BeneficiaryCode = r.BeneficiaryCode WHERE r.ISCurrent = 1";
+
+        const string TodaysOrder = "SELECT 1 FROM FoodOrder WHERE ReferralCode = @ReferralCode AND FoodType = @FoodType AND OrderDate = PersianDate(0)";
+
+        // The refusal where the patient's order for the meal is already saved today.
+        const string FoodSaved = "SELECT 'منوی این وعده برای بیمار امروز ثبت شده است' AS Message WHERE EXISTS (" + TodaysOrder + ")";
+
         static readonly Dictionary<string, (string Answer, string Sql)> Methods = new Dictionary<string, (string, string)>(StringComparer.OrdinalIgnoreCase)
         {
             ["CurrentDate"] = (Text, "SELECT PersianDate(0)"),
@@ -56,17 +67,61 @@ namespace WebApi
                 WHERE UserName = @username AND Password = @password"),
             ["MIVAROMobileCheckSecurity"] = (Text, @"SELECT CASE WHEN EXISTS (SELECT 1 FROM UserSecurity
                 WHERE UserCode = @UserCode AND ControlCode = @ControlCode) THEN 'True' ELSE 'False' END"),
+            ["MIVAROMobileSalaryCardListCalculatedDate"] = (Table, @"SELECT DISTINCT CalculatedDate FROM SalaryItem
+                WHERE UserCode = @UserCode ORDER BY CalculatedDate DESC"),
+            ["MIVAROMobileSalaryCard"] = (Pdf, @"SELECT 'SalaryCard' || replace(@CalculatedDate, '/', '') || @UserCode || '.pdf'
+                UNION ALL SELECT 'Salary card ' || @CalculatedDate || ' user ' || UserCode || ' ' || UserName FROM AppUser WHERE UserCode = @UserCode
+                UNION ALL SELECT * FROM (SELECT ItemCode || ' ' || (CASE WHEN ISDeduction = 1 THEN '-' ELSE '' END) || Amount FROM SalaryItem
+                    WHERE UserCode = @UserCode AND CalculatedDate = @CalculatedDate ORDER BY ISDeduction, ItemCode)
+                UNION ALL SELECT 'Net pay ' || SUM(CASE WHEN ISDeduction = 1 THEN -Amount ELSE Amount END) FROM SalaryItem
+                    WHERE UserCode = @UserCode AND CalculatedDate = @CalculatedDate"),
+            ["MIVAROMobileReportList"] = (Table, @"SELECT r.ID, r.ReportName, r.ReportGroup, r.ReportType, r.DateType, r.ChartColor, r.ChildReportID,
+                r.ChildReportFieldKey, r.SummeryField, r.RowHeight, r.CurrencyField, r.ISLandscape, r.ISHideHeader, r.ISHideBackground, r.ParameterType
+                FROM Report r JOIN ReportAccess a ON a.ReportID = r.ID WHERE a.UserCode = @UserCode ORDER BY r.ID"),
+            ["MIVAROMobileReportFieldsList"] = (Table, "SELECT FieldName, FieldCaption FROM ReportField WHERE ReportID = @ReportID ORDER BY FieldOrder"),
+            ["MIVAROMobileRunReport"] = (Report, "SELECT Sql FROM Report WHERE ID = @ReportID"),
+            ["MIVAROMobilePartList"] = (Table, "SELECT PartCode, PartName FROM Part ORDER BY PartCode"),
+            ["MIVAROMobileBedriddenCurrentByPartCode"] = (Table, Bedridden + " AND r.PartCode = @PartCode ORDER BY r.BedName"),
+            ["MIVAROMobileValidateFood"] = (Table, FoodSaved),
+            ["MIVAROMobileFoodList"] = (Table, @"SELECT FoodCode, FoodName FROM Food WHERE FoodType = @FoodType AND ISSpecial = @ISSpecial
+                AND ISStarter = @ISStarter AND ISComrade = @ISComrade ORDER BY FoodCode"),
+            ["MIVAROMobileFoodSave"] = (Table, FoodSaved + @";
+                INSERT INTO FoodOrder SELECT @ReferralCode, @FoodType, PersianDate(0), @PatientFoodCode, @PatientSpecialFoodCode, @ComradeFoodCode,
+                @ComradeSpecialFoodCode, @StarterFoodCode WHERE NOT EXISTS (" + TodaysOrder + ")"),
+            ["MIVAROMobileBeneficiarySalaryList"] = (Table, @"SELECT CompleteName, InquiryCode, ReleaseDate, InsuranceName, TotalRate,
+                TotalRate * 10 / 100 AS TaxRate, TotalRate - TotalRate * 10 / 100 AS FinalBeneficiaryRate, ServiceName FROM BeneficiaryService
+                WHERE BeneficiaryCode = @BeneficiaryCode AND ReleaseDate BETWEEN @FromDate AND @ToDate
+                AND (@PatientType = '2' OR PatientType = @PatientType) AND (@InsuranceType = '2' OR InsuranceType = @InsuranceType)
+                ORDER BY ReleaseDate, InquiryCode"),
+            ["MIVAROMobileBedriddenCurrentByBeneficiaryCode"] = (Table, Bedridden + " AND r.BeneficiaryCode = @BeneficiaryCode ORDER BY r.BedName"),
+            ["MIVAROMobileBedriddenCurrent"] = (Table, Bedridden + " AND r.BeneficiaryCode = @BeneficiaryCode ORDER BY r.BedName"),
+            ["MIVAROMobileBedriddenPatientEHRLabByReferralCode"] = (Table, @"SELECT l.ReceptionDate, l.ServiceName, l.Answer, l.NormalRange,
+                r.PatientDescription FROM LabResult l JOIN Referral r ON r.ReferralCode = l.ReferralCode WHERE l.ReferralCode = @ReferralCode
+                ORDER BY l.ReceptionDate"),
+            ["MIVAROMobileDataComputation"] = (Table, "SELECT InventoryID, InventoryName, Year FROM Inventory ORDER BY InventoryID"),
+            ["MIVAROMobileDataComputationSearch"] = (Table, @"SELECT d.DrugDefinitionId, d.DrugEnglishName,
+                COALESCE(c.FirstComputationQuantity, 0) AS FirstComputationQuantity, COALESCE(c.SecondComputationQuantity, 0) AS SecondComputationQuantity,
+                COALESCE(c.FinalComputationQuantity, 0) AS FinalComputationQuantity FROM Drug d LEFT JOIN DataComputation c
+                ON c.InventoryID = d.InventoryID AND c.DrugDefinitionId = d.DrugDefinitionId AND c.Year = @Year
+                WHERE d.InventoryID = @InventoryID AND d.DrugEnglishName LIKE '%' || @SearchText || '%' ORDER BY d.DrugEnglishName"),
+            ["MIVAROMobileDataComputationByDrugDefinitionID"] = (Table, @"SELECT FirstComputationQuantity, SecondComputationQuantity,
+                FinalComputationQuantity FROM DataComputation WHERE InventoryID = @InventoryID AND Year = @Year AND DrugDefinitionId = @DrugDefinitionID"),
+            ["MIVAROMobileDataComputationSave"] = (Table, @"INSERT INTO DataComputation VALUES (@InventoryID, @Year, @DrugDefinitionID,
+                @FirstComputationQuantity, @SecondComputationQuantity, @FinalComputationQuantity) ON CONFLICT (InventoryID, Year, DrugDefinitionId)
+                DO UPDATE SET FirstComputationQuantity = excluded.FirstComputationQuantity,
+                SecondComputationQuantity = excluded.SecondComputationQuantity, FinalComputationQuantity = excluded.FinalComputationQuantity"),
         };
 
-        readonly SqliteConnection db = new SqliteConnection("Data Source=:memory:");
+        /// <summary>The database, kept for the life of the process; lock it to use it.</summary>
+        public readonly SqliteConnection Database = new SqliteConnection("Data Source=:memory:");
         readonly string tempFolder = Directory.CreateTempSubdirectory("webapi-temp").FullName;
 
         public Api(string seedFile)
         {
-            db.Open();
+            Database.Open();
             // PersianDate(days): the Persian date that many days from today, as yyyy/MM/dd.
-            db.CreateFunction("PersianDate", (long days) => PersianDate(DateTime.Today.AddDays(days)));
-            using (SqliteCommand command = new SqliteCommand(File.ReadAllText(seedFile), db))
+            Database.CreateFunction("PersianDate", (long days) => PersianDate(DateTime.Today.AddDays(days)));
+            using (SqliteCommand command = new SqliteCommand(File.ReadAllText(seedFile), Database))
             {
                 command.ExecuteNonQuery();
             }
@@ -100,7 +155,7 @@ namespace WebApi
                 return;
             }
             string answer;
-            lock (db)
+            lock (Database)
             {
                 (List<string> columns, List<string[]> rows) = Run(definition.Sql, context.Request.Query);
                 if (definition.Answer == Report)
@@ -131,7 +186,7 @@ namespace WebApi
         /// </summary>
         (List<string>, List<string[]>) Run(string sql, IQueryCollection query)
         {
-            using (SqliteCommand command = new SqliteCommand(sql, db))
+            using (SqliteCommand command = new SqliteCommand(sql, Database))
             {
                 foreach (string name in Regex.Matches(sql, @"@\w+").Select(m => m.Value).Distinct())
                 {

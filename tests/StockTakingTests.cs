@@ -1,0 +1,64 @@
+using System.Linq;
+using talviLor;
+using Xamarin.Forms;
+using Xunit;
+
+namespace talviLor.Tests
+{
+    public class StockTakingTests : Phone
+    {
+        DataComputationSave OpenInventory()
+        {
+            Tap(Login("rezaei", "1234"), "BTInventoryQuantity");
+            Pick<VMInventory>(Assert.IsType<DataComputationList>(Shown), i => i.InventoryName == "انبار دارویی");
+            return Assert.IsType<DataComputationSave>(Shown);
+        }
+
+        static VMDrugDefinition[] Search(Page page, string text)
+        {
+            Type(page, "TBSearch", text);
+            Tap(page, "BTSearch");
+            return Rows<VMDrugDefinition>(page, "lstViewAll");
+        }
+
+        static string[] Hints(Page page) => new[] { "TBFirstComputationQuantity", "TBSecondComputationQuantity", "TBFinalComputationQuantity" }.Select(e => page.FindByName<Entry>(e).Placeholder).ToArray();
+
+        [Fact]
+        public void PickedItemShowsItsCountsAndSavesNewOnes()
+        {
+            DataComputationSave page = OpenInventory();
+            Assert.Equal(new[] { "Acetaminophen 325mg", "Amlodipine 5mg", "Amoxicillin 500mg" }, Search(page, "am").Select(d => d.DrugEnglishName));
+
+            Pick<VMDrugDefinition>(page, d => d.DrugEnglishName == "Amlodipine 5mg", "lstViewAll");
+            Tap(page, "BTSelect");
+            Assert.Equal(new[] { "مقدار قبلي : 40", "مقدار قبلي : 40", "مقدار قبلي : 40" }, Hints(page));
+
+            Type(page, "TBFirstComputationQuantity", "41");
+            Type(page, "TBSecondComputationQuantity", "42.5");
+            Type(page, "TBFinalComputationQuantity", "43");
+            Tap(page, "BTSave");
+            Assert.Equal("عمليات ثبت با موفقيت انجام شد", LastAlert);
+            Assert.Equal(new[] { "مقدار قبلي : 41", "مقدار قبلي : 42.5", "مقدار قبلي : 43" }, Hints(page));
+            VMDrugDefinition saved = Search(page, "Amlo").Single();
+            Assert.Equal(new[] { 41, 42.5, 43 }, new[] { saved.FirstComputationQuantity, saved.SecondComputationQuantity, saved.FinalComputationQuantity });
+        }
+
+        [Fact]
+        public void SaveWithoutItemOrWithTextCountSavesNothing()
+        {
+            DataComputationSave page = OpenInventory();
+            Tap(page, "BTSave");
+            Assert.Equal("كالايي جهت ثبت انتخاب نكرده ايد", LastAlert);
+
+            Search(page, "Metformin");
+            Pick<VMDrugDefinition>(page, d => d.DrugEnglishName == "Metformin 500mg", "lstViewAll");
+            Tap(page, "BTSelect");
+            Type(page, "TBFirstComputationQuantity", "12");
+            Type(page, "TBSecondComputationQuantity", "دوازده");
+            Type(page, "TBFinalComputationQuantity", "12");
+            Tap(page, "BTSave");
+            Assert.Contains("دوازده", LastAlert);
+            Assert.Equal(0, Search(page, "Metformin").Single().FirstComputationQuantity);
+        }
+    }
+}
