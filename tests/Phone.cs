@@ -32,6 +32,8 @@ namespace talviLor.Tests
             Url = Server.Urls.First();
             Api = (WebApi.Api)Server.Services.GetService(typeof(WebApi.Api));
             HttpClient.DefaultProxy = new WebProxy(Url);
+            // Money is formatted through the culture's currency format; the expected texts are the invariant culture's.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Forms.Init();
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using talviLor;
 using Xamarin.Forms.Platform.Stand;
 using Xunit;
@@ -10,7 +11,7 @@ namespace talviLor.Tests
     public class SalaryCardTests : Phone
     {
         [Fact]
-        public void MonthOpensThatMonthsSalaryCard()
+        public async Task MonthOpensThatMonthsSalaryCard()
         {
             MainPage main = Login("rezaei", "1234");
             Tap(main, "BTSalaryCard");
@@ -20,7 +21,7 @@ namespace talviLor.Tests
             Pick<SalaryCardDates>(months, m => m.CalculatedDate == "1405/08");
             Uri card = Assert.Single(Forms.OpenedUris);
             Assert.Equal("http://www.central-hospital.example/MIVAROWebAPI/temp/SalaryCard1405081.pdf", card.ToString());
-            string pdf = new HttpClient().GetStringAsync(card).Result;
+            string pdf = await new HttpClient().GetStringAsync(card);
             Assert.StartsWith("%PDF", pdf);
             Assert.Contains("Net pay 472000000", pdf);
         }
