@@ -52,6 +52,9 @@ namespace WebApi
         const string Bedridden = @"SELECT r.ReferralCode, r.FirstName, r.LastName, r.BedName, r.PatientDescription, b.BeneficiaryName
             FROM Referral r JOIN Beneficiary b ON b.BeneficiaryCode = r.BeneficiaryCode WHERE r.ISCurrent = 1";
 
+        // A doctor's in-patients, asked under two method names.
+        const string DoctorsPatients = Bedridden + " AND r.BeneficiaryCode = @BeneficiaryCode ORDER BY r.BedName";
+
         const string TodaysOrder = "SELECT 1 FROM FoodOrder WHERE ReferralCode = @ReferralCode AND FoodType = @FoodType AND OrderDate = PersianDate(0)";
 
         // The refusal where the patient's order for the meal is already saved today.
@@ -93,8 +96,8 @@ namespace WebApi
                 WHERE BeneficiaryCode = @BeneficiaryCode AND ReleaseDate BETWEEN @FromDate AND @ToDate
                 AND (@PatientType = '2' OR PatientType = @PatientType) AND (@InsuranceType = '2' OR InsuranceType = @InsuranceType)
                 ORDER BY ReleaseDate, InquiryCode"),
-            ["MIVAROMobileBedriddenCurrentByBeneficiaryCode"] = (Table, Bedridden + " AND r.BeneficiaryCode = @BeneficiaryCode ORDER BY r.BedName"),
-            ["MIVAROMobileBedriddenCurrent"] = (Table, Bedridden + " AND r.BeneficiaryCode = @BeneficiaryCode ORDER BY r.BedName"),
+            ["MIVAROMobileBedriddenCurrentByBeneficiaryCode"] = (Table, DoctorsPatients),
+            ["MIVAROMobileBedriddenCurrent"] = (Table, DoctorsPatients),
             ["MIVAROMobileBedriddenPatientEHRLabByReferralCode"] = (Table, @"SELECT l.ReceptionDate, l.ServiceName, l.Answer, l.NormalRange,
                 r.PatientDescription FROM LabResult l JOIN Referral r ON r.ReferralCode = l.ReferralCode WHERE l.ReferralCode = @ReferralCode
                 ORDER BY l.ReceptionDate"),
