@@ -70,17 +70,17 @@ namespace talviLor
                 double _FinalComputationQuantity = 0;
                 if (CurrentSelected != null)
                 {
-                    // An empty entry saves as 0 rather than keeping the earlier count. Text that
+                    // An empty or never-typed entry saves as 0 rather than keeping the earlier count. Text that
                     // is not a number makes double.Parse throw, and nothing is saved.
-                    if (TBFirstComputationQuantity.Text != "")
+                    if (!string.IsNullOrEmpty(TBFirstComputationQuantity.Text))
                     {
                         _FirstComputationQuantity = double.Parse(TBFirstComputationQuantity.Text);
                     }
-                    if (TBSecondComputationQuantity.Text != "")
+                    if (!string.IsNullOrEmpty(TBSecondComputationQuantity.Text))
                     {
                         _SecondComputationQuantity = double.Parse(TBSecondComputationQuantity.Text);
                     }
-                    if (TBFinalComputationQuantity.Text != "")
+                    if (!string.IsNullOrEmpty(TBFinalComputationQuantity.Text))
                     {
                         _FinalComputationQuantity = double.Parse(TBFinalComputationQuantity.Text);
                     }

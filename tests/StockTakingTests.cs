@@ -29,6 +29,15 @@ namespace talviLor.Tests
             DataComputationSave page = OpenInventory();
             Assert.Equal(new[] { "Acetaminophen 325mg", "Amlodipine 5mg", "Amoxicillin 500mg" }, Search(page, "am").Select(d => d.DrugEnglishName));
 
+            Pick<VMDrugDefinition>(page, d => d.DrugEnglishName == "Acetaminophen 325mg", "lstViewAll");
+            Tap(page, "BTSelect");
+            Type(page, "TBFirstComputationQuantity", "300");
+            Tap(page, "BTSave");
+            Assert.Equal("عمليات ثبت با موفقيت انجام شد", LastAlert);
+            VMDrugDefinition counted = Search(page, "Acet").Single();
+            Assert.Equal(new double[] { 300, 0, 0 }, new[] { counted.FirstComputationQuantity, counted.SecondComputationQuantity, counted.FinalComputationQuantity });
+
+            Search(page, "Amlo");
             Pick<VMDrugDefinition>(page, d => d.DrugEnglishName == "Amlodipine 5mg", "lstViewAll");
             Tap(page, "BTSelect");
             Assert.Equal(new[] { "مقدار قبلي : 40", "مقدار قبلي : 40", "مقدار قبلي : 40" }, Hints(page));
