@@ -42,17 +42,21 @@ namespace talviLor
         private void ShowPlaceHolder()
         {
             DataTable dt = Data.MIVAROMobileDataComputationByDrugDefinitionID(this.InventoryID, this.Year, this.CurrentSelected.DrugDefinitionID);
-            // With no earlier row the entries and hints are left as they are, so text from a
-            // previously selected item stays in view.
+            // The entries are cleared; with no earlier row the hints go back to the page's own captions.
+            TBFirstComputationQuantity.Text = "";
+            TBSecondComputationQuantity.Text = "";
+            TBFinalComputationQuantity.Text = "";
             if (dt.Rows.Count > 0)
             {
-                TBFirstComputationQuantity.Text = "";
-                TBSecondComputationQuantity.Text = "";
-                TBFinalComputationQuantity.Text = "";
-
                 TBFirstComputationQuantity.Placeholder = "مقدار قبلي : " + dt.Rows[0]["FirstComputationQuantity"].ToString();
                 TBSecondComputationQuantity.Placeholder = "مقدار قبلي : " + dt.Rows[0]["SecondComputationQuantity"].ToString();
                 TBFinalComputationQuantity.Placeholder = "مقدار قبلي : " + dt.Rows[0]["FinalComputationQuantity"].ToString();
+            }
+            else
+            {
+                TBFirstComputationQuantity.Placeholder = "شمارش اول";
+                TBSecondComputationQuantity.Placeholder = "شمارش دوم";
+                TBFinalComputationQuantity.Placeholder = "شمارش نهايي";
             }
 
 

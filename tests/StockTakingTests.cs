@@ -50,6 +50,13 @@ namespace talviLor.Tests
             Assert.Equal(new[] { "مقدار قبلي : 41", "مقدار قبلي : 42.5", "مقدار قبلي : 43" }, Hints(page));
             VMDrugDefinition saved = Search(page, "Amlo").Single();
             Assert.Equal(new[] { 41, 42.5, 43 }, new[] { saved.FirstComputationQuantity, saved.SecondComputationQuantity, saved.FinalComputationQuantity });
+
+            Type(page, "TBFirstComputationQuantity", "5");
+            Search(page, "Metformin");
+            Pick<VMDrugDefinition>(page, d => d.DrugEnglishName == "Metformin 500mg", "lstViewAll");
+            Tap(page, "BTSelect");
+            Assert.Equal(new[] { "شمارش اول", "شمارش دوم", "شمارش نهايي" }, Hints(page));
+            Assert.All(new[] { "TBFirstComputationQuantity", "TBSecondComputationQuantity", "TBFinalComputationQuantity" }, e => Assert.Empty(page.FindByName<Entry>(e).Text));
         }
 
         [Fact]
