@@ -21,7 +21,9 @@ namespace talviLor.Tests
             return Rows<VMDrugDefinition>(page, "lstViewAll");
         }
 
-        static string[] Hints(Page page) => new[] { "TBFirstComputationQuantity", "TBSecondComputationQuantity", "TBFinalComputationQuantity" }.Select(e => page.FindByName<Entry>(e).Placeholder).ToArray();
+        static Entry[] Counts(Page page) => new[] { "TBFirstComputationQuantity", "TBSecondComputationQuantity", "TBFinalComputationQuantity" }.Select(e => page.FindByName<Entry>(e)).ToArray();
+
+        static string[] Hints(Page page) => Counts(page).Select(e => e.Placeholder).ToArray();
 
         [Fact]
         public void PickedItemShowsItsCountsAndSavesNewOnes()
@@ -56,7 +58,7 @@ namespace talviLor.Tests
             Pick<VMDrugDefinition>(page, d => d.DrugEnglishName == "Metformin 500mg", "lstViewAll");
             Tap(page, "BTSelect");
             Assert.Equal(new[] { "شمارش اول", "شمارش دوم", "شمارش نهايي" }, Hints(page));
-            Assert.All(new[] { "TBFirstComputationQuantity", "TBSecondComputationQuantity", "TBFinalComputationQuantity" }, e => Assert.Empty(page.FindByName<Entry>(e).Text));
+            Assert.All(Counts(page), e => Assert.Empty(e.Text));
         }
 
         [Fact]
