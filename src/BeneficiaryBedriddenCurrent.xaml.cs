@@ -17,7 +17,10 @@ namespace talviLor
             lstView.ItemsSource = FoodBedriddenCurrent.BedriddenList(Data.BeneficiaryBedriddenCurrent(Utils.UserBeneficiaryCode));
             lstView.ItemSelected += (sender, e) =>
             {
+                // Cleared after each tap, so the same patient can be tapped again.
+                if (e.SelectedItem == null) { return; }
                 ShowLab(((VMBedriddenCurrent)e.SelectedItem).ReferralCode);
+                lstView.SelectedItem = null;
             };
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace talviLor
@@ -26,12 +27,11 @@ namespace talviLor
                 _item.InquiryCode = _row["InquiryCode"].ToString();
                 _item.ReleaseDate = _row["ReleaseDate"].ToString();
                 _item.InsuranceName = _row["InsuranceName"].ToString();
-                // Strips ".0" so a whole number formatted as "1250000.0" parses as 1250000. Any
-                // other fraction, such as "12.5", or an empty or null cell, makes long.Parse throw
-                // and the page fails to build.
-                _item.TotalRate = long.Parse(_row["TotalRate"].ToString().Replace(".0", ""));
-                _item.TaxRate = long.Parse(_row["TaxRate"].ToString().Replace(".0", ""));
-                _item.FinalBeneficiaryRate = long.Parse(_row["FinalBeneficiaryRate"].ToString().Replace(".0", ""));
+                // A fraction, such as "1250000.00" or "12.5", is cut. An empty or null cell makes
+                // decimal.Parse throw and the page fails to build.
+                _item.TotalRate = (long)decimal.Parse(_row["TotalRate"].ToString(), CultureInfo.InvariantCulture);
+                _item.TaxRate = (long)decimal.Parse(_row["TaxRate"].ToString(), CultureInfo.InvariantCulture);
+                _item.FinalBeneficiaryRate = (long)decimal.Parse(_row["FinalBeneficiaryRate"].ToString(), CultureInfo.InvariantCulture);
                 _item.ServiceName = _row["ServiceName"].ToString();
                 lstList.Add(_item);
                 _TotalRate += _item.TotalRate;

@@ -16,7 +16,7 @@ namespace talviLor
         }
         public static DataTable DataComputationSearch(string InventoryId, string Year, string SearchText)
         {
-            return Utils.GetTable("MIVAROMobileDataComputationSearch?InventoryID=" + InventoryId + "&Year=" + Year + "&SearchText=" + SearchText, "");
+            return Utils.GetTable("MIVAROMobileDataComputationSearch?InventoryID=" + InventoryId + "&Year=" + Year + "&SearchText=" + System.Net.WebUtility.UrlEncode(SearchText), "");
         }
         public static DataTable DataComputationSave(string InventoryID, string Year, string DrugDefinitionID, double FirstComputationQuantity, double SecondComputationQuantity, double FinalComputationQuantity)
         {

@@ -30,8 +30,11 @@ namespace talviLor
                 lstView.ItemsSource = VMInventoryComputationData;
                 lstView.ItemSelected += (sender, e) =>
                 {
+                    // Cleared after each tap, so the same inventory can be tapped again.
                     var listitem = e.SelectedItem as VMInventory;
+                    if (listitem == null) { return; }
                     ShowReport(listitem.InventoryID.ToString(), listitem.InventoryName, listitem.Year);
+                    lstView.SelectedItem = null;
                 };
 
             }

@@ -113,11 +113,9 @@ namespace talviLor
         /// </summary>
         private void BTSearch_Clicked(object sender, EventArgs e)
         {
-            // This runs outside the try block, so an error from the search query is not caught
-            // here.
-            DataTable dt = Data.DataComputationSearch(this.InventoryID, this.Year, TBSearch.Text);
             try
             {
+                DataTable dt = Data.DataComputationSearch(this.InventoryID, this.Year, TBSearch.Text);
                 List<VMDrugDefinition> items = new List<VMDrugDefinition>();
                 foreach (DataRow row in dt.Rows)
                 {

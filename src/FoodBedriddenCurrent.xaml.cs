@@ -24,7 +24,10 @@ namespace talviLor
                 lstView.ItemsSource = BedriddenList(Data.BedriddenCurrent(PartCode, FoodType.ToString()));
                 lstView.ItemSelected += (object sender, SelectedItemChangedEventArgs e) =>
                 {
+                    // Cleared after each tap, so the same patient can be tapped again.
+                    if (e.SelectedItem == null) { return; }
                     ShowMenu(((VMBedriddenCurrent)e.SelectedItem).ReferralCode);
+                    lstView.SelectedItem = null;
                 };
             }
             catch (Exception err)

@@ -35,9 +35,12 @@ namespace talviLor
                 // ward tappable.
                 lstView.ItemSelected += (object sender, SelectedItemChangedEventArgs e) =>
                 {
-                    // SelectedItem is null when the selection is cleared, which would throw here.
+                    // The selection is cleared after each tap, so the same ward opens again; the
+                    // cleared (null) SelectedItem opens nothing.
                     VMPart VMPartt = (VMPart)e.SelectedItem;
+                    if (VMPartt == null) { return; }
                     ShowReport(VMPartt.PartCode);
+                    lstView.SelectedItem = null;
                 };
             }
             catch (Exception err)

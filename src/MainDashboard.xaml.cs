@@ -25,10 +25,10 @@ namespace talviLor
 
             LoadData();
 
-            // Because the list is rebuilt after navigation, selection is cleared by the new
-            // ItemsSource; a null SelectedItem would throw on p.ID.
+            // The list is rebuilt after navigation; a cleared (null) SelectedItem opens nothing.
             lstView.ItemSelected += (sender, e) => {
                 var p = (VMReport)e.SelectedItem;
+                if (p == null) { return; }
                 pushpage(p.ID);
             };
         }

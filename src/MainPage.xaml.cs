@@ -70,6 +70,8 @@ namespace talviLor
 
         async void BTEHR_Clicked(object sender, EventArgs e)
         {
+            if (!User.CheckSecurity(Utils.UserCode, "8600000002000"))
+            { Utils.ShowAlert(this, "خطا", Utils.GenerateSecurityString("8600000002000")); return; }
             await Navigation.PushAsync(new BeneficiaryBedriddenCurrent());
         }
     }

@@ -52,7 +52,8 @@ namespace talviLor
                 }
                 if (summery != "")
                 {
-                    total += long.Parse(row[summery].ToString());
+                    // Cut as ToCurrency cuts it, so the total adds up the amounts shown.
+                    total += (long)decimal.Parse(row[summery].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 lstList.Add(item);
             }
@@ -86,6 +87,8 @@ namespace talviLor
                 {
                     Navigation.PushAsync(new ReportPage(Reports.ChildReportID(ReportID), FromDate, ToDate, item.ChildValue));
                 }
+                // Cleared after each tap, so the same row can be tapped again.
+                if (item != null) { lstView.SelectedItem = null; }
             };
         }
 

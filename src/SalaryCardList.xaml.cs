@@ -32,17 +32,19 @@ namespace talviLor
 
         void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            // The selection is cleared after each tap, so the same month opens again; the cleared
+            // (null) SelectedItem opens nothing.
+            if (e.SelectedItem == null) { return; }
             try
             {
-                // SelectedItem is null when the selection is cleared, and any bad address makes
-                // Uri throw; both end in the alert below. Selection is never reset, so tapping the
-                // same month again raises no event.
+                // Any bad address makes Uri throw and ends in the alert below.
                 Device.OpenUri(new Uri(SalaryCard.SalaryCardAddress((e.SelectedItem as SalaryCardDates).CalculatedDate)));
             }
             catch (Exception ex)
             {
                 Utils.ShowAlert(this, "error", ex.Message);
             }
+            lstView.SelectedItem = null;
         }
 
 

@@ -16,7 +16,7 @@ namespace talviLor
         public static void Validate(int CustomerID, string CustomerName, string username, string password)
         {
             Utils.LogData(1, "Login " + username, username, "", CustomerName);
-            DataTable dt = Utils.JsonStringToDataTable(Utils.JsonGetUrl(Utils.MIVAROUrl + "/api/mivaro/ValidateUser?username=" + username + "&password=" + password));
+            DataTable dt = Utils.JsonStringToDataTable(Utils.JsonGetUrl(Utils.MIVAROUrl + "/api/mivaro/ValidateUser?username=" + System.Net.WebUtility.UrlEncode(username) + "&password=" + System.Net.WebUtility.UrlEncode(password)));
             STUser stUser;
             if ((dt.Rows.Count != 0) && (dt.Columns.Count != 1))
             {

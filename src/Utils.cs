@@ -72,7 +72,7 @@ namespace talviLor
             {
                 try
                 {
-                    JsonGetUrl(DefaultMIVAROUrl + "/api/mivaro/MIVAROMobileLogData?LogType=" + logtype.ToString() + "&LogCaption=" + logcaption + "&MobileType=" + DeviceInfo.Platform.ToString() + "&UserName=" + username + "&PageName=" + pagename + "&CustomerName=" + customername + "&Version=" + Version);
+                    JsonGetUrl(DefaultMIVAROUrl + "/api/mivaro/MIVAROMobileLogData?LogType=" + logtype.ToString() + "&LogCaption=" + System.Net.WebUtility.UrlEncode(logcaption) + "&MobileType=" + DeviceInfo.Platform.ToString() + "&UserName=" + System.Net.WebUtility.UrlEncode(username) + "&PageName=" + System.Net.WebUtility.UrlEncode(pagename) + "&CustomerName=" + System.Net.WebUtility.UrlEncode(customername) + "&Version=" + Version);
                 }
                 catch (Exception)
                 {
@@ -113,6 +113,7 @@ namespace talviLor
             catch (Exception)
             {
                 ISError = true;
+                ISDisabledMIVAROLogData = true;
             }
             if (ISError)
             {
@@ -120,12 +121,14 @@ namespace talviLor
                 dt.Columns.Add("ID");
                 dt.Columns.Add("CustomerName");
                 dt.Columns.Add("WebServiceAddress");
+                // On a first start without network the table was never made, so the list is empty.
+                conn.CreateTable<BaseCustomerWebServiceAddress>();
                 foreach (BaseCustomerWebServiceAddress s in conn.Table<BaseCustomerWebServiceAddress>())
                 {
                     dt.Rows.Add(s.ID, s.CustomerName,s.WebServiceAddress);
                 }
-                ISDisabledMIVAROLogData = true;
             }
+            conn.Close();
             DTCustomer = dt;
             return dt;
         }
@@ -180,7 +183,11 @@ namespace talviLor
             http.DefaultRequestHeaders.Accept.Clear();
             http.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             http.Timeout = TimeSpan.FromMilliseconds(ts);
-            return http.GetAsync(url).Result.Content.ReadAsStringAsync().Result.ToString();
+            using (handler)
+            using (http)
+            {
+                return http.GetAsync(url).Result.Content.ReadAsStringAsync().Result.ToString();
+            }
         }
         public static string ToCurrency(string str)
         {
@@ -191,7 +198,8 @@ namespace talviLor
             }
             else
             {
-                Int64 k = Int64.Parse(str.Replace(".0", ""));
+                // A fraction, such as "1250000.00" or "12.5", is cut, as the text shows whole amounts.
+                Int64 k = (Int64)decimal.Parse(str, CultureInfo.InvariantCulture);
                 val = String.Format("{0:C}", k).Replace("$", "");
                 if (val.LastIndexOf('.') >= 0)
                 {
@@ -227,7 +235,9 @@ namespace talviLor
                 Month = 12;
                 Year1--;
             }
-            return Year1.ToString() + "/" + Month.ToString().PadLeft(2, '0') + "/" + s.Substring(8, 2);
+            // The day is kept, but not past the end of the previous month (29 days in month 12 of most years).
+            int Day = Math.Min(int.Parse(s.Substring(8, 2)), new PersianCalendar().GetDaysInMonth(Year1, Month));
+            return Year1.ToString() + "/" + Month.ToString().PadLeft(2, '0') + "/" + Day.ToString().PadLeft(2, '0');
         }
         public static DateTime GregorianDate(string s)
         {
@@ -239,9 +249,10 @@ namespace talviLor
             DataTable dt = new DataTable();
             string[] jsonStringArray = System.Text.RegularExpressions.Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
             List<string> ColumnsName = new List<string>();
+            // Only a comma before the next quoted name ends a field, so a value may hold commas.
             foreach (string jSA in jsonStringArray)
             {
-                string[] jsonStringData = System.Text.RegularExpressions.Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonStringData = System.Text.RegularExpressions.Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",(?=\")");
                 foreach (string ColumnsNameData in jsonStringData)
                 {
                     try
@@ -266,7 +277,7 @@ namespace talviLor
             }
             foreach (string jSA in jsonStringArray)
             {
-                string[] RowData = System.Text.RegularExpressions.Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",");
+                string[] RowData = System.Text.RegularExpressions.Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",(?=\")");
                 DataRow nr = dt.NewRow();
                 foreach (string rowData in RowData)
                 {

@@ -60,6 +60,11 @@ namespace talviLor.Tests
             Assert.False(child.FindByName<Image>("IMGBack").IsVisible);
             Assert.Equal(new[] { "تاریخ", "بیمار", "مبلغ" }, Cell(child, 0).Take(3));
             Assert.Equal(new[] { "حسین مرادی 36,500,000", "زهرا نوری 48,000,000" }, Rows<VMReportTemplate>(child).Skip(1).Select(r => r.Field02 + " " + r.Field03));
+
+            child.Navigation.PopAsync();
+            Pick<VMReportTemplate>(report, r => r.Field01 == "جراحی");
+            Assert.Equal("پذیرش های بخش", Shown.Title);
+            Assert.NotSame(child, Shown);
         }
 
         [Theory]

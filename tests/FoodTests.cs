@@ -82,9 +82,15 @@ namespace talviLor.Tests
             }
 
             main.Navigation.PopToRootAsync();
-            Pick<VMBedriddenCurrent>(OpenWard(main), p => p.ReferralCode == "14050901");
-            Assert.Equal("منوی این وعده برای بیمار امروز ثبت شده است", LastAlert);
-            Assert.IsType<FoodBedriddenCurrent>(Shown);
+            patients = OpenWard(main);
+            Pick<VMBedriddenCurrent>(patients, p => p.ReferralCode == "14050901");
+            Pick<VMBedriddenCurrent>(patients, p => p.ReferralCode == "14050901");
+            Assert.Equal(2, Forms.Alerts.Count(alert => alert == "منوی این وعده برای بیمار امروز ثبت شده است"));
+            Assert.Same(patients, Shown);
+
+            patients.Navigation.PopAsync();
+            Pick<VMPart>(Assert.IsType<FoodPart>(Shown), p => p.PartName == "داخلی");
+            Assert.NotSame(patients, Assert.IsType<FoodBedriddenCurrent>(Shown));
         }
     }
 }

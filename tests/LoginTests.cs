@@ -30,6 +30,25 @@ namespace talviLor.Tests
         }
 
         [Fact]
+        public void PasswordWithQueryCharactersLogsIn()
+        {
+            Assert.NotNull(Login("karimi", "k&1+2#3%"));
+            Assert.Equal("دکتر سارا کریمی", Utils.UserCompleteName);
+        }
+
+        [Fact]
+        public void FirstStartWithoutNetworkListsNoCentresUntilItIsBack()
+        {
+            LoginPage login = Start();
+            Offline(() => Tap(login, "BTSelectCustomer"));
+            Assert.Empty(Rows<VMCustomer>(Assert.IsType<LoginCustomers>(Shown)));
+
+            Shown.SendBackButtonPressed();
+            Tap(login, "BTSelectCustomer");
+            Assert.Equal(2, Rows<VMCustomer>(Assert.IsType<LoginCustomers>(Shown)).Length);
+        }
+
+        [Fact]
         public void WrongPasswordStaysOnLoginPage()
         {
             Login("rezaei", "wrong");
@@ -48,6 +67,9 @@ namespace talviLor.Tests
             Assert.Same(main, Shown);
             Tap(main, "BTAutomation");
             Assert.Equal(Utils.GenerateSecurityString("8600000004000"), LastAlert);
+            Tap(main, "BTEHR");
+            Assert.Equal(Utils.GenerateSecurityString("8600000002000"), LastAlert);
+            Assert.Same(main, Shown);
         }
     }
 }

@@ -53,10 +53,12 @@ namespace talviLor.Tests
         protected Phone()
         {
             string home = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(home);
+            // Documents is where the app keeps its database of centres.
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
             Utils.DTCustomer = null;
+            Utils.ISDisabledMIVAROLogData = false;
             Forms.Alerts.Clear();
             Forms.OpenedUris.Clear();
         }
@@ -89,6 +91,21 @@ namespace talviLor.Tests
         }
 
         protected string LastAlert => Forms.Alerts.LastOrDefault();
+
+        /// <summary>Takes the steps with the network down: every request is refused.</summary>
+        protected static void Offline(Action steps)
+        {
+            IWebProxy online = HttpClient.DefaultProxy;
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                steps();
+            }
+            finally
+            {
+                HttpClient.DefaultProxy = online;
+            }
+        }
 
         protected static void Tap(Page page, string button) => page.FindByName<Button>(button).SendClicked();
 

@@ -24,6 +24,9 @@ namespace talviLor.Tests
             string pdf = await new HttpClient().GetStringAsync(card);
             Assert.StartsWith("%PDF", pdf);
             Assert.Contains("Net pay 472000000", pdf);
+
+            Pick<SalaryCardDates>(months, m => m.CalculatedDate == "1405/08");
+            Assert.Equal(new[] { card, card }, Forms.OpenedUris);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using talviLor;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Stand;
 using Xunit;
 
 namespace talviLor.Tests
@@ -59,6 +60,10 @@ namespace talviLor.Tests
             Tap(page, "BTSelect");
             Assert.Equal(new[] { "شمارش اول", "شمارش دوم", "شمارش نهايي" }, Hints(page));
             Assert.All(Counts(page), e => Assert.Empty(e.Text));
+
+            page.Navigation.PopAsync();
+            Pick<VMInventory>(Assert.IsType<DataComputationList>(Shown), i => i.InventoryName == "انبار دارویی");
+            Assert.NotSame(page, Assert.IsType<DataComputationSave>(Shown));
         }
 
         [Fact]
@@ -77,6 +82,11 @@ namespace talviLor.Tests
             Tap(page, "BTSave");
             Assert.Contains("دوازده", LastAlert);
             Assert.Equal(0, Search(page, "Metformin").Single().FirstComputationQuantity);
+
+            Forms.Alerts.Clear();
+            Offline(() => Search(page, "Metformin"));
+            Assert.Single(Forms.Alerts);
+            Assert.Same(page, Shown);
         }
     }
 }

@@ -11,14 +11,15 @@ CREATE TABLE LogData (LogType INTEGER, LogCaption TEXT, MobileType TEXT, UserNam
 CREATE TABLE AppUser (UserCode INTEGER PRIMARY KEY, UserName TEXT NOT NULL UNIQUE, Password TEXT NOT NULL, UserCompleteName TEXT NOT NULL, UserBeneficiaryCode TEXT NOT NULL);
 INSERT INTO AppUser VALUES
  (1, 'rezaei', '1234', 'دکتر علی رضایی', '100'),
- (2, 'ahmadi', '5678', 'مریم احمدی', '');
+ (2, 'ahmadi', '5678', 'مریم احمدی', ''),
+ (3, 'karimi', 'k&1+2#3%', 'دکتر سارا کریمی', '200');
 
--- The control codes that MainPage checks: 8600000001000 dashboard, 8600000003000 doctors' salary,
--- 8600000004000 office automation, 8600000005000 salary card, 8600000006000 meals,
--- 8600000007000 stock-taking.
+-- The control codes that MainPage checks: 8600000001000 dashboard, 8600000002000 health record,
+-- 8600000003000 doctors' salary, 8600000004000 office automation, 8600000005000 salary card,
+-- 8600000006000 meals, 8600000007000 stock-taking.
 CREATE TABLE UserSecurity (UserCode INTEGER NOT NULL, ControlCode TEXT NOT NULL, PRIMARY KEY (UserCode, ControlCode));
 INSERT INTO UserSecurity VALUES
- (1, '8600000001000'), (1, '8600000003000'), (1, '8600000004000'), (1, '8600000005000'), (1, '8600000006000'), (1, '8600000007000'),
+ (1, '8600000001000'), (1, '8600000002000'), (1, '8600000003000'), (1, '8600000004000'), (1, '8600000005000'), (1, '8600000006000'), (1, '8600000007000'),
  (2, '8600000005000'), (2, '8600000006000');
 
 -- Salary rows: earnings and deductions (ISDeduction 1) of a month.
@@ -48,7 +49,7 @@ CREATE TABLE Admission (AdmitDate TEXT NOT NULL, PartCode INTEGER NOT NULL, Pati
 INSERT INTO Admission VALUES
  (PersianDate(0), 10, 'رضا کامرانی', 12500000),
  (PersianDate(0), 20, 'زهرا نوری', 48000000),
- (PersianDate(0), 20, 'حسین مرادی', 36500000),
+ (PersianDate(0), 20, 'حسین مرادی', 36500000.5),
  (PersianDate(0), 30, 'نازنین صالحی', 9800000),
  (PersianDate(-CAST(substr(PersianDate(0), 9, 2) AS INTEGER)), 10, 'مهدی طاهری', 15200000),
  (PersianDate(-CAST(substr(PersianDate(0), 9, 2) AS INTEGER)), 20, 'سمیه رحیمی', 51000000),
@@ -106,7 +107,7 @@ INSERT INTO Referral VALUES
  ('14050902', 'فاطمه', 'حسینی', 'تخت 2', 'فشار خون بالا', 10, '200', 1),
  ('14050903', 'زهرا', 'نوری', 'تخت 5', 'پس از عمل آپاندیس', 20, '100', 1),
  ('14050904', 'حسین', 'مرادی', 'تخت 6', 'شکستگی ران', 20, '200', 1),
- ('14050905', 'نازنین', 'صالحی', 'تخت 9', 'عفونت ریه', 30, '100', 1),
+ ('14050905', 'نازنین', 'صالحی', 'تخت 9', 'عفونت ریه, تب بالا', 30, '100', 1),
  ('14050801', 'مهدی', 'طاهری', 'تخت 3', 'ترخیص شده', 10, '100', 0);
 
 CREATE TABLE Food (FoodCode INTEGER PRIMARY KEY, FoodName TEXT NOT NULL, FoodType INTEGER NOT NULL, ISSpecial INTEGER NOT NULL, ISStarter INTEGER NOT NULL, ISComrade INTEGER NOT NULL);
@@ -125,7 +126,7 @@ CREATE TABLE FoodOrder (ReferralCode TEXT NOT NULL, FoodType INTEGER NOT NULL, O
 CREATE TABLE BeneficiaryService (BeneficiaryCode TEXT NOT NULL, CompleteName TEXT NOT NULL, InquiryCode TEXT NOT NULL, ReleaseDate TEXT NOT NULL,
  InsuranceName TEXT NOT NULL, InsuranceType INTEGER NOT NULL, PatientType INTEGER NOT NULL, TotalRate INTEGER NOT NULL, ServiceName TEXT NOT NULL);
 INSERT INTO BeneficiaryService VALUES
- ('100', 'رضا کامرانی', '7001', PersianDate(0), 'تامین اجتماعی', 0, 0, 4500000, 'ویزیت بستری'),
+ ('100', 'رضا کامرانی', '7001', PersianDate(0), 'تامین اجتماعی', 0, 0, 4500000.5, 'ویزیت بستری'),
  ('100', 'زهرا نوری', '7002', PersianDate(0), 'آزاد', 1, 0, 18000000, 'عمل آپاندیس'),
  ('100', 'کیان امیری', '7003', PersianDate(0), 'سلامت', 0, 1, 1500000, 'ویزیت سرپایی'),
  ('100', 'لیلا فرهادی', '7004', PersianDate(0), 'آزاد', 1, 1, 2500000, 'مشاوره'),
