@@ -60,74 +60,74 @@ namespace talviLor
 
 		async void BTSaveClick(object sender, EventArgs e)
         {
-			string foodtypePatient = "-1";
-			string foodtypePatientSpecial = "-1";
-			string foodtypeCompanion = "";
-			string foodtypeCompanionSpecial = "";
-			string foodtypeStarter = "";
+			string patientFoodCode = "-1";
+			string patientSpecialFoodCode = "-1";
+			string companionFoodCode = "";
+			string companionSpecialFoodCode = "";
+			string starterFoodCode = "";
 
 			// A patient dish is sent only when exactly one is picked; zero or several leave the
 			// "-1" placeholder.
 			if (SelectedPatient.Count == 1)
             {
-				foodtypePatient = SelectedPatient[0].FoodCode;
+				patientFoodCode = SelectedPatient[0].FoodCode;
 			}
 
 			if (SelectedPatientSpecial.Count == 1)
 			{
-				foodtypePatientSpecial = SelectedPatientSpecial[0].FoodCode;
+				patientSpecialFoodCode = SelectedPatientSpecial[0].FoodCode;
 			}
 
 			// Companion dishes, companion special dishes and starters are sent as comma-joined
 			// codes; for example, picked codes 12 and 7 become "12,7".
 			foreach (VMFood item in SelectedComrade)
 			{
-				if (foodtypeCompanion != "")
+				if (companionFoodCode != "")
 				{
-					foodtypeCompanion += ",";
+					companionFoodCode += ",";
 				}
-				foodtypeCompanion += item.FoodCode;
+				companionFoodCode += item.FoodCode;
 			}
 
 			foreach (VMFood item in SelectedComradeSpecial)
 			{
-				if (foodtypeCompanionSpecial != "")
+				if (companionSpecialFoodCode != "")
 				{
-					foodtypeCompanionSpecial += ",";
+					companionSpecialFoodCode += ",";
 				}
-				foodtypeCompanionSpecial += item.FoodCode;
+				companionSpecialFoodCode += item.FoodCode;
 			}
 
 			foreach (VMFood item in SelectedStarter)
 			{
-				if (foodtypeStarter != "")
+				if (starterFoodCode != "")
 				{
-					foodtypeStarter += ",";
+					starterFoodCode += ",";
 				}
-				foodtypeStarter += item.FoodCode;
+				starterFoodCode += item.FoodCode;
 			}
 
             // An empty list is sent as "-1", the same placeholder used for an unpicked patient
             // dish.
-            if (foodtypeCompanion == "")
+            if (companionFoodCode == "")
             {
-				foodtypeCompanion = "-1";
+				companionFoodCode = "-1";
             }
-			if (foodtypeCompanionSpecial == "")
+			if (companionSpecialFoodCode == "")
 			{
-				foodtypeCompanionSpecial = "-1";
+				companionSpecialFoodCode = "-1";
 			}
-			if (foodtypeStarter == "")
+			if (starterFoodCode == "")
 			{
-				foodtypeStarter = "-1";
+				starterFoodCode = "-1";
 			}
 
-			DataTable BB = Data.FoodSave(ReferralCode, foodtypePatient, foodtypePatientSpecial, foodtypeCompanion, foodtypeCompanionSpecial, foodtypeStarter, FoodType.ToString());
+			DataTable dt = Data.FoodSave(ReferralCode, patientFoodCode, patientSpecialFoodCode, companionFoodCode, companionSpecialFoodCode, starterFoodCode, FoodType.ToString());
 			// A returned row carries the server's error text in its first cell; a null or empty
 			// table counts as success.
-			if ((BB != null) && (BB.Rows.Count != 0))
+			if ((dt != null) && (dt.Rows.Count != 0))
 			{
-				Utils.ShowAlert(this, "خطا", BB.Rows[0][0].ToString());
+				Utils.ShowAlert(this, "خطا", dt.Rows[0][0].ToString());
 				return;
 			}
 			else

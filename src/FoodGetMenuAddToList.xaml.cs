@@ -43,11 +43,11 @@ namespace talviLor
             ISOneItemOnly = _ISOneItemOnly;
             foreach (DataRow DR in DTFoodAll.Rows)
             {
-                VMFood MyComp = new VMFood();
-                MyComp.FoodCode = DR["FoodCode"].ToString();
-                MyComp.FoodName = DR["FoodName"].ToString();
-                MyComp.ISChecked = false;
-                FoodItemsAll.Add(MyComp);
+                VMFood food = new VMFood();
+                food.FoodCode = DR["FoodCode"].ToString();
+                food.FoodName = DR["FoodName"].ToString();
+                food.ISChecked = false;
+                FoodItemsAll.Add(food);
 
             }
 
@@ -82,11 +82,11 @@ namespace talviLor
                 // row.
                 if (DR["FoodName"].ToString().LastIndexOf(TBSearch.Text) != -1)
                 {
-                    VMFood MyComp = new VMFood();
-                    MyComp.FoodCode = DR["FoodCode"].ToString();
-                    MyComp.FoodName = DR["FoodName"].ToString();
-                    MyComp.ISChecked = false;
-                    FoodItemsCurrent.Add(MyComp);
+                    VMFood food = new VMFood();
+                    food.FoodCode = DR["FoodCode"].ToString();
+                    food.FoodName = DR["FoodName"].ToString();
+                    food.ISChecked = false;
+                    FoodItemsCurrent.Add(food);
                 }
 
             }
@@ -96,15 +96,15 @@ namespace talviLor
 
         void BTAddToList_Clicked(System.Object sender, System.EventArgs e)
         {
-            VMFood DRoot = (VMFood)lstViewAll.SelectedItem;
-            if (DRoot == null)
+            VMFood picked = (VMFood)lstViewAll.SelectedItem;
+            if (picked == null)
             {
                 return;
             }
             // The same FoodCode cannot be added twice.
-            foreach (VMFood MyComp in FoodItemsSelected)
+            foreach (VMFood food in FoodItemsSelected)
             {
-                if (MyComp.FoodCode == DRoot.FoodCode)
+                if (food.FoodCode == picked.FoodCode)
                 {
                     Utils.ShowAlert(this, "انتخاب غذا", "خطا");
                     return;
@@ -130,9 +130,9 @@ namespace talviLor
             {
                 if (lstViewAll.SelectedItem != null)
                 {
-                    VMFood MyComp = (VMFood)lstViewAll.SelectedItem;
+                    VMFood food = (VMFood)lstViewAll.SelectedItem;
 
-                    FoodItemsSelected.Add(MyComp);
+                    FoodItemsSelected.Add(food);
 
                 }
             }
@@ -148,12 +148,12 @@ namespace talviLor
             }
             if (lstViewSelected.SelectedItem != null)
             {
-                VMFood DRoot = (VMFood)lstViewSelected.SelectedItem;
-                foreach (VMFood MyComp in FoodItemsSelected)
+                VMFood picked = (VMFood)lstViewSelected.SelectedItem;
+                foreach (VMFood food in FoodItemsSelected)
                 {
-                    if (MyComp.FoodCode == DRoot.FoodCode)
+                    if (food.FoodCode == picked.FoodCode)
                     {
-                        FoodItemsSelected.Remove(MyComp);
+                        FoodItemsSelected.Remove(food);
                         // The break is required: removing from a list inside its own foreach would
                         // throw on the next iteration.
                         break;

@@ -25,10 +25,10 @@ namespace talviLor
                 List<VMPart> vMParts = new List<VMPart>();
                 foreach (DataRow row in Data.ListfullPart(foodtype.ToString()).Rows)
                 {
-                    VMPart ef = new VMPart();
-                    ef.PartCode = row["PartCode"].ToString();
-                    ef.PartName = row["PartName"].ToString();
-                    vMParts.Add(ef);
+                    VMPart part = new VMPart();
+                    part.PartCode = row["PartCode"].ToString();
+                    part.PartName = row["PartName"].ToString();
+                    vMParts.Add(part);
                 }
                 lstView.ItemsSource = vMParts;
                 // The handler is attached only after the list loads, so a failed load leaves no
@@ -37,9 +37,9 @@ namespace talviLor
                 {
                     // The selection is cleared after each tap, so the same ward opens again; the
                     // cleared (null) SelectedItem opens nothing.
-                    VMPart VMPartt = (VMPart)e.SelectedItem;
-                    if (VMPartt == null) { return; }
-                    ShowReport(VMPartt.PartCode);
+                    VMPart part = (VMPart)e.SelectedItem;
+                    if (part == null) { return; }
+                    ShowReport(part.PartCode);
                     lstView.SelectedItem = null;
                 };
             }

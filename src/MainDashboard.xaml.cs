@@ -38,7 +38,7 @@ namespace talviLor
             // A new collection is built on each call and reassigned to ItemsSource, so the list is
             // fully replaced rather than updated in place.
             grouped = new ObservableCollection<VMReportGroup>();
-            Collection<string> _Status = new Collection<string>();
+            Collection<string> _groups = new Collection<string>();
 
             DataTable _dt = Reports.Listfull();
 
@@ -56,25 +56,25 @@ namespace talviLor
 
             foreach (DataRow _dr in _dt.Rows)
             {
-                if (!_Status.Contains(_dr["ReportGroup"].ToString()))
+                if (!_groups.Contains(_dr["ReportGroup"].ToString()))
                 {
-                    _Status.Add(_dr["ReportGroup"].ToString());
+                    _groups.Add(_dr["ReportGroup"].ToString());
                 }
             }
 
             // Groups keep the order in which each ReportGroup first appears in the table; a group
             // whose reports are all sub-reports is still added, with no items.
-            foreach (string _statusItem in _Status)
+            foreach (string _groupName in _groups)
             {
-                VMReportGroup _ticketsGroup = new VMReportGroup();
-                _ticketsGroup.GroupName = _statusItem;
+                VMReportGroup _reportGroup = new VMReportGroup();
+                _reportGroup.GroupName = _groupName;
                 // Single quotes are doubled so a group name containing an apostrophe still forms a
                 // valid DataTable filter expression.
-                foreach (DataRow _dr in _dt.Select("ReportGroup='" + _statusItem.Replace("'", "''") + "'"))
+                foreach (DataRow _dr in _dt.Select("ReportGroup='" + _groupName.Replace("'", "''") + "'"))
                 {
                     if (!_subreports.Contains(int.Parse(_dr["ID"].ToString())))
                     {
-                        _ticketsGroup.Add(new VMReport
+                        _reportGroup.Add(new VMReport
                         {
                             ID = _dr["ID"].ToString(),
                             ReportName = _dr["ReportName"].ToString()
@@ -82,7 +82,7 @@ namespace talviLor
                     }
 
                 }
-                grouped.Add(_ticketsGroup);
+                grouped.Add(_reportGroup);
             }
 
             lstView.ItemsSource = grouped;

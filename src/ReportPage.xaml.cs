@@ -33,8 +33,8 @@ namespace talviLor
             }
             DataTable dt = Utils.GetTable("MIVAROMobileRunReport", "ReportID=" + ReportID.ToString() + "&FromDate=" + FromDate + "&ToDate=" + ToDate + "&ChildReportFieldValue=" + ChildReportFieldValue);
             DataTable fields = Reports.ListFullFields(ReportID);
-            string currency = Reports.CurrencyField(ReportID);
-            string summery = Reports.SummeryField(ReportID);
+            string currencyField = Reports.CurrencyField(ReportID);
+            string summaryField = Reports.SummeryField(ReportID);
             string key = Reports.ChildReportFieldKey(ReportID);
             int count = Math.Min(fields.Rows.Count, 9);
 
@@ -48,12 +48,12 @@ namespace talviLor
                 for (int i = 0; i < count; i++)
                 {
                     string name = fields.Rows[i]["FieldName"].ToString();
-                    SetField(item, i, name == currency ? Utils.ToCurrency(row[name].ToString()) : row[name].ToString());
+                    SetField(item, i, name == currencyField ? Utils.ToCurrency(row[name].ToString()) : row[name].ToString());
                 }
-                if (summery != "")
+                if (summaryField != "")
                 {
                     // Cut as ToCurrency cuts it, so the total adds up the amounts shown.
-                    total += (long)decimal.Parse(row[summery].ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                    total += (long)decimal.Parse(row[summaryField].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 lstList.Add(item);
             }
@@ -65,16 +65,16 @@ namespace talviLor
             {
                 string name = fields.Rows[i]["FieldName"].ToString();
                 SetField(header, i, fields.Rows[i]["FieldCaption"].ToString());
-                if (name == summery)
+                if (name == summaryField)
                 {
-                    SetField(summary, i, name == currency ? Utils.ToCurrency(total.ToString()) : total.ToString());
+                    SetField(summary, i, name == currencyField ? Utils.ToCurrency(total.ToString()) : total.ToString());
                 }
             }
             if (!Reports.ISHideHeader(ReportID))
             {
                 lstList.Insert(0, header);
             }
-            if (summery != "")
+            if (summaryField != "")
             {
                 lstList.Add(summary);
             }

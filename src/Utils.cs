@@ -241,8 +241,8 @@ namespace talviLor
         }
         public static DateTime GregorianDate(string s)
         {
-            PersianCalendar persianCalendar1 = new PersianCalendar();
-            return new DateTime(int.Parse(s.Substring(0, 4)), int.Parse(s.Substring(5, 2)), int.Parse(s.Substring(8, 2)), persianCalendar1);
+            PersianCalendar persianCalendar = new PersianCalendar();
+            return new DateTime(int.Parse(s.Substring(0, 4)), int.Parse(s.Substring(5, 2)), int.Parse(s.Substring(8, 2)), persianCalendar);
         }
         public static DataTable JsonStringToDataTable(string jsonString)
         {
