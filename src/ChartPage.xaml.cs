@@ -39,7 +39,7 @@ namespace talviLor
             {
                 if (i <= 11)
                 {
-                    p[i] = new ChartPage.ChartData();
+                    p[i] = new ChartData();
                     p[i].X = dr[0].ToString();
                     // Column 0 is the label and column 1 must parse as a whole number; a decimal
                     // or empty value throws here.

@@ -32,7 +32,7 @@ namespace talviLor
         }
         public static DataTable BedriddenCurrent(string PartCode, string FoodType)
         {
-            return Utils.GetTable("MIVAROMobileBedriddenCurrentByPartCode", "PartCode=" + PartCode + "&FoodType=" + FoodType.ToString());
+            return Utils.GetTable("MIVAROMobileBedriddenCurrentByPartCode", "PartCode=" + PartCode + "&FoodType=" + FoodType);
         }
         public static DataTable BeneficiaryBedriddenCurrent(string BeneficiaryCode)
         {
@@ -52,7 +52,7 @@ namespace talviLor
         }
         public static DataTable FoodSave(string ReferralCode, string PatientFoodCode, string PatientSpecialFoodCode, string ComradeFoodCode, string ComradeSpecialFoodCode, string StarterCode, string FoodType)
         {
-            return Utils.GetTable("MIVAROMobileFoodSave", "ReferralCode=" + ReferralCode.ToString() + "&PatientFoodCode=" + PatientFoodCode.ToString() + "&PatientSpecialFoodCode=" + PatientSpecialFoodCode.ToString() + "&ComradeFoodCode=" + ComradeFoodCode.ToString() + "&ComradeSpecialFoodCode=" + ComradeSpecialFoodCode + "&StarterFoodCode=" + StarterCode + "&FoodType=" + FoodType);
+            return Utils.GetTable("MIVAROMobileFoodSave", "ReferralCode=" + ReferralCode + "&PatientFoodCode=" + PatientFoodCode + "&PatientSpecialFoodCode=" + PatientSpecialFoodCode + "&ComradeFoodCode=" + ComradeFoodCode + "&ComradeSpecialFoodCode=" + ComradeSpecialFoodCode + "&StarterFoodCode=" + StarterCode + "&FoodType=" + FoodType);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace talviLor
                     // Cleared after each tap, so the same inventory can be tapped again.
                     var listitem = e.SelectedItem as VMInventory;
                     if (listitem == null) { return; }
-                    ShowReport(listitem.InventoryID.ToString(), listitem.InventoryName, listitem.Year);
+                    ShowReport(listitem.InventoryID, listitem.InventoryName, listitem.Year);
                     lstView.SelectedItem = null;
                 };
 
@@ -42,7 +42,7 @@ namespace talviLor
             {
                 // Any failure while loading or mapping rows ends up here, so the page still opens,
                 // with an empty list and the error message in an alert.
-                Utils.ShowAlert(this, "خطا", ex.Message.ToString());
+                Utils.ShowAlert(this, "خطا", ex.Message);
             }
         }
         /// <summary>

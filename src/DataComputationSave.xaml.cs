@@ -140,7 +140,7 @@ namespace talviLor
             }
             catch (Exception ex)
             {
-                Utils.ShowAlert(this, "خطا", ex.Message.ToString());
+                Utils.ShowAlert(this, "خطا", ex.Message);
             }
 
         }

@@ -32,7 +32,7 @@ namespace talviLor
             }
             catch (Exception err)
             {
-                Utils.ShowAlert(this, "خطا", err.Message.ToString());
+                Utils.ShowAlert(this, "خطا", err.Message);
             }
         }
 

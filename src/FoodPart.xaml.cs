@@ -47,7 +47,7 @@ namespace talviLor
             {
                 // Any failure in loading or mapping rows ends in this alert, leaving the list
                 // empty.
-                Utils.ShowAlert(this, "خطا", err.Message.ToString());
+                Utils.ShowAlert(this, "خطا", err.Message);
             }
         }
 

@@ -14,7 +14,7 @@ namespace talviLor
             bool Result = true;
             try
             {
-                string JsonText = Utils.JsonGetUrl("http://192.168.200.22/MIVAROWebApi/api/mivaro/CurrentDate", 3000);
+                Utils.JsonGetUrl("http://192.168.200.22/MIVAROWebApi/api/mivaro/CurrentDate", 3000);
             }
             catch (Exception)
             {

@@ -1,7 +1,4 @@
-using System;
 using System.Data;
-using System.Net;
-using Xamarin.Forms;
 namespace talviLor
 {
     public class SalaryCardDates
@@ -20,10 +17,7 @@ namespace talviLor
         public static string SalaryCardAddress(string CalculatedDate)
         {
             string webAddress = (string)Newtonsoft.Json.JsonConvert.DeserializeObject(Utils.JsonGetUrl(Utils.MIVAROUrl + "/api/mivaro/MIVAROMobileSalaryCard?UserCode=" + Utils.UserCode + "&CalculatedDate=" + CalculatedDate));
-            WebClient webClient = new WebClient();
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-            string fileName = "SalaryCard" + CalculatedDate.ToString().Replace("/", "") + Utils.UserCode + ".pdf";
-            string folderName = System.IO.Path.Combine(path, fileName);
+            string fileName = "SalaryCard" + CalculatedDate.Replace("/", "") + Utils.UserCode + ".pdf";
             return Utils.MIVAROUrl + "temp/" + fileName;
         }
     }

@@ -43,12 +43,7 @@ namespace talviLor
         public static bool CheckSecurity(string UserCode, string ControlCode)
         {
             string result = (string)Newtonsoft.Json.JsonConvert.DeserializeObject(Utils.JsonGetUrl(Utils.MIVAROUrl + "/api/mivaro/MIVAROMobileCheckSecurity?UserCode=" + UserCode + "&ControlCode=" + ControlCode));
-            bool b = false;
-            if (result == "True")
-            {
-                b = true;
-            }
-            return b;
+            return result == "True";
         }
     }
 }

@@ -186,7 +186,7 @@ namespace talviLor
             using (handler)
             using (http)
             {
-                return http.GetAsync(url).Result.Content.ReadAsStringAsync().Result.ToString();
+                return http.GetAsync(url).Result.Content.ReadAsStringAsync().Result;
             }
         }
         public static string ToCurrency(string str)
